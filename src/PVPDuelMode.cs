@@ -6,7 +6,6 @@ using com.game.Public.Message;
 using com.game.manager;
 using Proto;
 using com.game.module.test;
-using com.u3d.bases.debug;
 using PCustomDataType;
 using com.game.module.map;
 using com.u3d.bases.display.character;

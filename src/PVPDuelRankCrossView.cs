@@ -7,7 +7,6 @@ using Proto;
 using com.game.Public.Message;
 using com.game.vo;
 using com.game.module.fight;
-using com.u3d.bases.debug;
 using PCustomDataType;
 using com.game.data;
 using com.game.utils;
