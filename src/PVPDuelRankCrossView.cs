@@ -64,10 +64,11 @@ namespace Com.Game.Module.PvpDuel
 		
 		protected override void HandleAfterOpenView()
 		{
-			// Starts from the page the model already holds. A page that arrives later goes through
-			// RankDataUpdated.
+			// Starts from the page the model already holds, if any. A page that arrives later goes
+			// through RankDataUpdated.
 			RankMsg = Singleton<PVPDuelMode>.Instance.RankCross;
-			SetRank();
+			if (RankMsg != null)
+				SetRank();
 		}
 		
 		protected override void HandleBeforeCloseView()
