@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -9,12 +10,17 @@ namespace com.game.data
 	{
 		public static readonly BaseDataMgr instance = new BaseDataMgr();
 		private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+		private readonly Dictionary<Type, object> tables = new Dictionary<Type, object>();
 
-		/// <summary>The rows of the data table named after T, in the table's order.</summary>
+		/// <summary>The rows of the data table named after T, in the table's order, read once.</summary>
 		public List<T> GetDataListByType<T>()
 		{
-			string path = Path.Combine(Application.streamingAssetsPath, "Data", typeof(T).Name + ".json");
-			return JsonSerializer.Deserialize<List<T>>(File.ReadAllText(path), options);
+			if (!tables.TryGetValue(typeof(T), out object table))
+			{
+				string path = Path.Combine(Application.streamingAssetsPath, "Data", typeof(T).Name + ".json");
+				tables[typeof(T)] = table = JsonSerializer.Deserialize<List<T>>(File.ReadAllText(path), options);
+			}
+			return (List<T>)table;
 		}
 	}
 
