@@ -91,7 +91,7 @@ public class PvpDuelTests
 		mode.UpdateOpen(false);
 		mode.dataUpdated -= updated;
 		Singleton<ExperienceMode>.Instance.dataUpdatedWithParam -= tip;
-		Assert.Equal(new[] { "tip 61 False False", "update 8", "tip 61 True True", "update 8", "tip 61 False False", "update 8" }, seen);
+		Assert.Equal(new[] { "tip 61 False False", "update " + PVPDuelMode.UPDATE_ISOPEN, "tip 61 True True", "update " + PVPDuelMode.UPDATE_ISOPEN, "tip 61 False False", "update " + PVPDuelMode.UPDATE_ISOPEN }, seen);
 	}
 
 	[Fact]
